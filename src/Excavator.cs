@@ -26,6 +26,7 @@ namespace VehicleDynamics {
         public bool AguilonMode { get; private set; }
         private bool isAguilonModeAlwaysActive;
         private CollisionChecker[] collisionCheckers;
+        private Vector3 collisionDirection;
 
         public void SetVehicle(Vehicle vehicle)
         {

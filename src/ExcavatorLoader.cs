@@ -27,6 +27,7 @@ namespace VehicleDynamics {
 
         public bool AguilonMode { get; private set; }
         private CollisionChecker[] collisionCheckers;
+        private Vector3 collisionDirection;
 
         public ExcavatorLoader(ExcavatorLoaderSettings _settings) {
             this.settings = _settings;

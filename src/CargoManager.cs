@@ -1,0 +1,9 @@
+namespace VehicleDynamics
+{
+    using UnityEngine;
+
+    public class CargoManager : MonoBehaviour
+    {
+        public Transform[] cargo;
+    }
+}

@@ -1,0 +1,8 @@
+namespace VehicleDynamics
+{
+    public interface IIgnitionController
+    {
+        IgnitionStatus Status { get; }
+        void SetBlocked(object blocker, bool blocked);
+    }
+}

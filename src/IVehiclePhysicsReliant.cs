@@ -1,0 +1,9 @@
+namespace VehicleDynamics
+{
+    using VehiclePhysics;
+
+    public interface IVehiclePhysicsReliant
+    {
+        void SetVehiclePhysics(VehicleBase vehiclebase);
+    }
+}

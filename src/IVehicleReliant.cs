@@ -1,0 +1,7 @@
+namespace VehicleDynamics
+{
+    public interface IVehicleReliant
+    {
+        void SetVehicle(Vehicle vehicle);
+    }
+}

@@ -1,0 +1,10 @@
+namespace VehicleDynamics
+{
+    public enum IgnitionStatus
+    {
+        NoKey,
+        Off,
+        On,
+        Start
+    }
+}
