@@ -80,8 +80,8 @@ namespace VehicleDynamics {
             } else {
                 // Pushing the boom into an obstacle is softened rather than stopped: the squared
                 // compression factor makes it start near zero and ramp back up the longer the
-                // input is held. This branch ignores engine, enabled and blocked state.
-                excavatorControl.boomInput = input * Mathf.Pow(HydraulicCompresionFactor(input), 2);
+                // input is held.
+                excavatorControl.boomInput = (IsOn() && enabled && !isBlocked) ? input * Mathf.Pow(HydraulicCompresionFactor(input), 2) : 0;
                 AguilonActivatedInBoom = true;
             }
         }
@@ -96,7 +96,7 @@ namespace VehicleDynamics {
                 || input == 0) {
                 excavatorControl.armInput = (IsOn() && enabled && !isBlocked) ? input : 0;
             } else {
-                excavatorControl.armInput = input * HydraulicCompresionFactor(input);
+                excavatorControl.armInput = (IsOn() && enabled && !isBlocked) ? input * HydraulicCompresionFactor(input) : 0;
                 AguilonActivatedInArm = true;
             }
         }
@@ -114,7 +114,7 @@ namespace VehicleDynamics {
                 || input == 0) {
                 excavatorControl.frontBucketInput = (IsOn() && enabled && !isBlocked) ? input : 0;
             } else {
-                excavatorControl.frontBucketInput = input * HydraulicCompresionFactor(input);
+                excavatorControl.frontBucketInput = (IsOn() && enabled && !isBlocked) ? input * HydraulicCompresionFactor(input) : 0;
                 AguilonActivatedInBucket = true;
             }
         }
