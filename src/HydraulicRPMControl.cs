@@ -99,14 +99,14 @@ namespace VehicleDynamics
             if (breakdown)
                 return;
             // Under load fast idle is held at 1800; while unloaded and not idling it goes back to
-            // 1900, whatever the mode.
+            // the mode's rpm.
             if (AreHydraulicsWorking())
             {
                 VPvehicle.fastIdleRpm = 1800.0f;
                 return;
             }
             if (!IsIdling)
-                VPvehicle.fastIdleRpm = 1900.0f;
+                OnModeChanged();
         }
 
         private bool AreHydraulicsWorking()

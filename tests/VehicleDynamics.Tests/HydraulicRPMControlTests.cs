@@ -79,7 +79,7 @@ namespace VehicleDynamics.Tests
         }
 
         [Fact]
-        public void FeedbackHoldsFastIdleByLoadUnlessBrokenDown()
+        public void FeedbackHoldsFastIdleByLoadAndModeUnlessBrokenDown()
         {
             energy.sensorDeliveredEnergy = 50;
             rpmControl.UpdateHydraulicsRpmFeedback();
@@ -87,8 +87,10 @@ namespace VehicleDynamics.Tests
             energy.sensorDeliveredEnergy = 0;
             rpmControl.UpdateHydraulicsRpmFeedback();
             Assert.Equal(1900f, physics.fastIdleRpm);
+            rpmControl.SetMode(HydraulicRPMControl.Mode.HIGH_POWER);
+            rpmControl.UpdateHydraulicsRpmFeedback();
+            Assert.Equal(1950f, physics.fastIdleRpm);
 
-            rpmControl.SetMode(HydraulicRPMControl.Mode.ECO);
             rpmControl.SetBreakdownBehaviour(true);
             energy.sensorDeliveredEnergy = 50;
             rpmControl.UpdateHydraulicsRpmFeedback();
